@@ -150,11 +150,12 @@ public class EnemyCreateControl : MonoBehaviour {
 	}
 	
 	public void turretCreate(){
+		// Back at its old index, so each turret's index in the list stays its spot's index.
 		int ran = Random.Range(0,2);
 		if(ran == 0){
-			turrets.Add(Instantiate (turretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
+			turrets.Insert(removeIndex, Instantiate (turretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
 		}else{
-			turrets.Add (Instantiate (scifiTurretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
+			turrets.Insert (removeIndex, Instantiate (scifiTurretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
 		}
 	}
 	

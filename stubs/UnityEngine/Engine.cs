@@ -115,9 +115,11 @@ namespace UnityEngine {
 			}
 		}
 
-		// The screen as text: enabled GUITextures and GUITexts, what OnGUI drew, the level's objects
-		// and the sounds played since the last look.
+		// The screen as text: enabled GUITextures and GUITexts, what OnGUI draws in a repaint pass (Unity
+		// too calls OnGUI more than once a frame), the level's objects and the sounds played since the last look.
 		public static string Show(){
+			gui.Clear();
+			Send("OnGUI");
 			StringBuilder s = new StringBuilder();
 			foreach(GameObject o in objects.Where(o => o.activeSelf)){
 				GUITexture t = o.guiTexture;

@@ -189,7 +189,7 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
 			float best = float.MaxValue;
-			foreach(GameObject o in objects()){
+			foreach(GameObject o in Colliders()){
 				BoxCollider box = o.GetComponent<BoxCollider>();
 				float near = float.MinValue, far = float.MaxValue;
 				int face = 0;
@@ -213,7 +213,7 @@ namespace UnityEngine {
 			return hitInfo.transform != null;
 		}
 
-		static IEnumerable<GameObject> objects(){
+		static IEnumerable<GameObject> Colliders(){
 			return Engine.objects.Where(o => o.activeSelf && o.GetComponent<BoxCollider>() != null);
 		}
 	}

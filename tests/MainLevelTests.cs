@@ -134,18 +134,21 @@ public class MainLevelTests : Play {
 		EnterMain();
 		Transform drone = GameObject.Find("drone(Clone)").transform;
 		float distance = Vector3.Distance(drone.position, Vector3.zero);
-		Run("wait 12");
+		Run("wait 4");
 		Assert.True(Vector3.Distance(drone.position, Vector3.zero) < distance);
+		Run("wait 8");
 		Assert.InRange(Get<PlayerControl>("player").hp, 70, 99);
 		Assert.NotEqual(0, Count("fire(Clone)"));
 		Run("look drone(Clone)", "tap Fire");
-		Assert.Equal(Color.red, drone.renderer.material.color);
+		EnemyCreateControl ecc = Get<EnemyCreateControl>("GameManager");
+		Renderer shot = ecc.drones.Single(d => d.GetComponent<DroneControl>().getHitCount() == 4).renderer;
+		Assert.Equal(Color.red, shot.material.color);
 		Run("wait 0.6");
-		Assert.Equal(new Color(0.58f, 0.58f, 0.58f, 1), drone.renderer.material.color);
+		Assert.Equal(new Color(0.58f, 0.58f, 0.58f, 1), shot.material.color);
 		drone.position = new Vector3(700, 15, 0);
 		Run("wait 0.02");
 		Assert.DoesNotContain(drone.gameObject, Engine.objects);
-		Assert.DoesNotContain(drone, Get<EnemyCreateControl>("GameManager").drones);
+		Assert.DoesNotContain(drone, ecc.drones);
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ namespace UnityEngine {
 
 		// One frame of 1/60 s: taps, Update, due Invokes, coroutines, OnGUI, Destroys, level change.
 		public static void Frame(){
-			Time.time += Time.deltaTime;
+			Time.elapsed += Time.deltaTime;
 			Time.frameCount++;
 			GameObject tapped = tap == null ? null : GameObject.Find(tap);
 			tap = null;
@@ -150,8 +150,10 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float timeScale = 1;
-		public static float time;
 		public static int frameCount;
+		internal static double elapsed;
+
+		public static float time { get { return (float)elapsed; } }
 
 		public static float deltaTime { get { return timeScale / 60; } }
 	}

@@ -33,13 +33,7 @@ namespace UnityEngine {
 			Application.loadedLevelName = level;
 			levels[level]();
 			foreach(GameObject o in objects.ToList()){
-				Awake(o);
-			}
-		}
-
-		internal static void Awake(GameObject o){
-			foreach(MonoBehaviour b in Behaviours(o)){
-				Call(b, "Awake");
+				Send(o, "Awake");
 			}
 		}
 
@@ -55,16 +49,19 @@ namespace UnityEngine {
 		// Sends the message to every behaviour of the level that has the method.
 		public static void Send(string method, params object[] args){
 			foreach(GameObject o in objects.ToList()){
-				foreach(MonoBehaviour b in Behaviours(o)){
-					Call(b, method, args);
-				}
+				Send(o, method, args);
 			}
 		}
 
-		static void Send(GameObject o, string method){
+		internal static void Send(GameObject o, string method, params object[] args){
 			foreach(MonoBehaviour b in Behaviours(o)){
-				Call(b, method);
+				Call(b, method, args);
 			}
+		}
+
+		static void DrawGUI(){
+			gui.Clear();
+			Send("OnGUI");
 		}
 
 		// One frame of 1/60 s: taps, Update, due Invokes, coroutines, OnGUI, Destroys, level change.
@@ -99,8 +96,7 @@ namespace UnityEngine {
 					coroutines.Remove(c);
 				}
 			}
-			gui.Clear();
-			Send("OnGUI");
+			DrawGUI();
 			press = null;
 			objects.RemoveAll(destroyed.Contains);
 			destroyed.Clear();
@@ -118,8 +114,7 @@ namespace UnityEngine {
 		// The screen as text: enabled GUITextures and GUITexts, what OnGUI draws in a repaint pass (Unity
 		// too calls OnGUI more than once a frame), the level's objects and the sounds played since the last look.
 		public static string Show(){
-			gui.Clear();
-			Send("OnGUI");
+			DrawGUI();
 			StringBuilder s = new StringBuilder();
 			foreach(GameObject o in objects.Where(o => o.activeSelf)){
 				GUITexture t = o.guiTexture;
@@ -191,13 +186,13 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
 			float best = float.MaxValue;
-			foreach(GameObject o in Colliders()){
-				BoxCollider box = o.GetComponent<BoxCollider>();
+			foreach(BoxCollider box in Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<BoxCollider>()).Where(b => b != null)){
+				Transform body = box.transform;
 				float near = float.MinValue, far = float.MaxValue;
 				int face = 0;
 				for(int i = 0; i < 3; i++){
-					float t1 = (o.transform.position[i] - box.size[i] / 2 - origin[i]) / d[i];
-					float t2 = (o.transform.position[i] + box.size[i] / 2 - origin[i]) / d[i];
+					float t1 = (body.position[i] - box.size[i] / 2 - origin[i]) / d[i];
+					float t2 = (body.position[i] + box.size[i] / 2 - origin[i]) / d[i];
 					if(Math.Min(t1, t2) > near){
 						near = Math.Min(t1, t2);
 						face = i;
@@ -206,17 +201,13 @@ namespace UnityEngine {
 				}
 				if(near > 0 && near <= far && near < best){
 					best = near;
-					hitInfo.transform = o.transform;
+					hitInfo.transform = body;
 					hitInfo.point = origin + d * near;
 					hitInfo.normal = Vector3.zero;
 					hitInfo.normal[face] = -Math.Sign(d[face]);
 				}
 			}
 			return hitInfo.transform != null;
-		}
-
-		static IEnumerable<GameObject> Colliders(){
-			return Engine.objects.Where(o => o.activeSelf && o.GetComponent<BoxCollider>() != null);
 		}
 	}
 
@@ -280,10 +271,17 @@ namespace UnityEngine {
 	// key=value lines in the file that PLAYERPREFS names, else PlayerPrefs.txt here.
 	public static class PlayerPrefs {
 		static string path { get { return Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "PlayerPrefs.txt"; } }
+		static string readPath;
+		static Dictionary<string, string> prefs;
 
+		// The file is read once for each path it is named by; every Set writes it back.
 		static Dictionary<string, string> Read(){
-			return !File.Exists(path) ? new Dictionary<string, string>() : File.ReadAllLines(path).Where(l => l.Contains('='))
-				.ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
+			if(readPath != path){
+				readPath = path;
+				prefs = !File.Exists(path) ? new Dictionary<string, string>() : File.ReadAllLines(path).Where(l => l.Contains('='))
+					.ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
+			}
+			return prefs;
 		}
 
 		public static string GetString(string key){
@@ -298,8 +296,7 @@ namespace UnityEngine {
 		}
 
 		public static void SetString(string key, string value){
-			Dictionary<string, string> prefs = Read();
-			prefs[key] = value;
+			Read()[key] = value;
 			File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value));
 		}
 

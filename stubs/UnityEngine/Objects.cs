@@ -34,7 +34,7 @@ namespace UnityEngine {
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			Engine.Awake(copy);
+			Engine.Send(copy, "Awake");
 			return original is GameObject ? copy : (Object)map[original];
 		}
 

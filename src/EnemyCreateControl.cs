@@ -49,11 +49,10 @@ public class EnemyCreateControl : MonoBehaviour {
 		}
 		
 		for(int i=0; i<3; i++){
-			// This moves the shared spawn spot itself to height 15, so any later ground enemy
-			// using this spot also spawns at 15.
-			Transform t= enemyCreateSpots[Random.Range(0,10)].transform;
-			t.position = new Vector3(t.position.x, 15f, t.position.z);
-			drones.Add(Instantiate(dronePrefab,t.position,Quaternion.identity) as Transform);
+			// Drones spawn at height 15 above the spot; the shared spot itself stays where it is.
+			Vector3 t= enemyCreateSpots[Random.Range(0,10)].transform.position;
+			t = new Vector3(t.x, 15f, t.z);
+			drones.Add(Instantiate(dronePrefab,t,Quaternion.identity) as Transform);
 		}
 
 		// One turret per turret spot, each randomly one of the two turret prefabs.
@@ -103,9 +102,9 @@ public class EnemyCreateControl : MonoBehaviour {
 
 		if(drones.Count <= 1){
 			for(int i=0; i<2; i++){
-				Transform t =  enemyCreateSpots[Random.Range(0,10)].transform;
-				t.position = new Vector3(t.position.x, 15f, t.position.z);
-				drones.Add(Instantiate(dronePrefab,t.position,Quaternion.identity) as Transform);
+				Vector3 t =  enemyCreateSpots[Random.Range(0,10)].transform.position;
+				t = new Vector3(t.x, 15f, t.z);
+				drones.Add(Instantiate(dronePrefab,t,Quaternion.identity) as Transform);
 			}
 		}
 
@@ -140,22 +139,22 @@ public class EnemyCreateControl : MonoBehaviour {
 	}
 	
 	public void removeTurret(Transform t){
-		// Only the latest removed slot is remembered; two turret kills within the delay both
-		// respawn at the second slot.
+		// The slot is emptied, not removed, so each turret's index in the list stays its spot's index.
 		removeIndex = turrets.IndexOf(t);
-		turrets.Remove (t);
+		turrets[removeIndex] = null;
 		// Respawn delay is 3 * 20 = 60 seconds of scaled time, so it does not advance while
 		// paused.
 		Invoke ("turretCreate", 3.0f * 20);
 	}
 	
 	public void turretCreate(){
-		// Back at its old index, so each turret's index in the list stays its spot's index.
+		// Each call refills one empty slot, so two kills within the delay both come back at their spots.
+		removeIndex = turrets.IndexOf(null);
 		int ran = Random.Range(0,2);
 		if(ran == 0){
-			turrets.Insert(removeIndex, Instantiate (turretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
+			turrets[removeIndex] = Instantiate (turretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform;
 		}else{
-			turrets.Insert (removeIndex, Instantiate (scifiTurretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform);
+			turrets[removeIndex] = Instantiate (scifiTurretPrefab, turretCreateSpots[removeIndex].transform.position,Quaternion.identity) as Transform;
 		}
 	}
 	

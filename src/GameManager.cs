@@ -7,10 +7,12 @@ public class GameManager : MonoBehaviour {
 	public FireControl fc;
 	public bool isGameStop;
 	public bool isGameOver;
+	public int highScore;
 
 	void Awake(){
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		Screen.SetResolution (800, 480, true);
+		highScore = PlayerPrefs.GetInt("HighScore");
 
 		if (!PlayerPrefs.GetString ("HasZoom").Equals ("TRUE")) {
 			zoomTexture.enabled = false;
@@ -47,7 +49,7 @@ public class GameManager : MonoBehaviour {
 			GUI.BeginGroup (new Rect (Screen.width * 0.5f - 150, Screen.height * 0.5f - 150, 300, 300));
 			GUI.Box (new Rect (0, 0, 300, 300), "GAME OVER");
 			GUI.Label (new Rect (10, 30, 300, 50), "Current Score: "+pc.getScore());
-			if(pc.getScore() > PlayerPrefs.GetInt("HighScore")){
+			if(pc.getScore() > highScore){
 				GUI.Label (new Rect (10, 80, 300, 50), "High Score: "+pc.getScore()+"(NEW RECORD");
 				PlayerPrefs.SetInt("HighScore", pc.getScore());
 			}else{
@@ -73,8 +75,8 @@ public class GameManager : MonoBehaviour {
 	
 	public void gameResume(){
 		isGameStop = false;
-		Time.timeScale = 1;
-		fc.setIsFire (true);
+		Time.timeScale = isGameOver ? 0 : 1;
+		fc.setIsFire (!isGameOver);
 	}
 
 	public void setIsGameOver(bool gameOver){

@@ -325,7 +325,7 @@ public class StoreMenu : MonoBehaviour {
 			
 			if(hasScoreItem){
 				GUI.color = new Color(0, 1, 0, 1);
-				hasScoreItemWindowRect = GUI.ModalWindow(1, hasItemWindowRect, setScoreHasItemInfoWindow, "ITEM EQUIPMENT INFOMATION");
+				hasScoreItemWindowRect = GUI.ModalWindow(1, hasScoreItemWindowRect, setScoreHasItemInfoWindow, "ITEM EQUIPMENT INFOMATION");
 			}
 			
 			if(hasItem){

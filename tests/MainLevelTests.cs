@@ -21,16 +21,17 @@ public class MainLevelTests : Play {
 	}
 
 	[Fact]
-	public void ADestroyedTurretComesBackAtItsSpotAMinuteLater(){
+	public void DestroyedTurretsComeBackAtTheirSpotsAMinuteLater(){
 		EnterMain();
 		EnemyCreateControl ecc = Get<EnemyCreateControl>("GameManager");
 		Get<PlayerControl>("player").hp = 100000;
-		foreach(int spot in new[] { 3, 5 }){
-			Vector3 at = ecc.turretCreateSpots[spot].transform.position;
-			Shoot("turretSpot" + spot, 6);
-			Run("wait 59");
-			Assert.DoesNotContain(ecc.turrets, t => t.position.Equals(at));
-			Run("wait 1.1");
+		Shoot("turretSpot3", 6);
+		Shoot("turretSpot5", 6);
+		Run("wait 59");
+		Assert.Equal(7, Engine.objects.Count(o => o.activeSelf && o.tag.Contains("TURRET")));
+		Run("wait 1.3");
+		for(int i = 0; i < 9; i++){
+			Vector3 at = ecc.turretCreateSpots[i].transform.position;
 			Assert.Single(Engine.objects, o => o.activeSelf && o.transform.position.Equals(at) && o.tag.Contains("TURRET"));
 		}
 	}
@@ -164,6 +165,9 @@ public class MainLevelTests : Play {
 		Assert.Contains("gui High Score: 500", screen);
 		Assert.Contains("gui Total Score: 1500", screen);
 		Assert.Equal(500, PlayerPrefs.GetInt("HighScore"));
+		Run("key Escape", "press CANCLE", "hold Fire 1");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(94, Get<PlayerControl>("player").getAmmoCount());
 		Run("press CLOSE");
 		Assert.Equal(1500, PlayerPrefs.GetInt("TotalScore"));
 		Assert.Equal("start", Application.loadedLevelName);

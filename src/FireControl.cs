@@ -62,9 +62,9 @@ public class FireControl : MonoBehaviour {
 			}
 		
 			for(int i=0; i<touchCount; i++){
-				Touch touches = Input.GetTouch (i);
+				Touch touch = Input.GetTouch (i);
 			
-				if(fireGUI.HitTest(touches.position)){
+				if(fireGUI.HitTest(touch.position)){
 					// First press only arms the timer; the first shot comes after
 					// fireCoolDownTime, then every 0.5 seconds while held.
 					if(fireTime == 0){
@@ -81,7 +81,7 @@ public class FireControl : MonoBehaviour {
 			
 				// Each touch is tested against both buttons, so firing and walking can happen at
 				// the same time.
-				if(moveTexture.HitTest(touches.position)){
+				if(moveTexture.HitTest(touch.position)){
 					animation.Play("playerWalk");
 				}
 			}

@@ -214,7 +214,7 @@ public class StoreMenu : MonoBehaviour {
 		GUI.DragWindow();
 	}
 	
-	void setAbleChangeWindow(int windwoID){
+	void setAbleChangeWindow(int windowID){
 		GUI.DrawTexture(new Rect(0, 0, 400, 300), bg);
 		
 		string scoreItem = string.Empty;

@@ -50,9 +50,9 @@ public class EnemyCreateControl : MonoBehaviour {
 		
 		for(int i=0; i<3; i++){
 			// Drones spawn at height 15 above the spot; the shared spot itself stays where it is.
-			Vector3 t= enemyCreateSpots[Random.Range(0,10)].transform.position;
-			t = new Vector3(t.x, 15f, t.z);
-			drones.Add(Instantiate(dronePrefab,t,Quaternion.identity) as Transform);
+			Vector3 spawnPos = enemyCreateSpots[Random.Range(0,10)].transform.position;
+			spawnPos.y = 15f;
+			drones.Add(Instantiate(dronePrefab,spawnPos,Quaternion.identity) as Transform);
 		}
 
 		// One turret per turret spot, each randomly one of the two turret prefabs.
@@ -102,9 +102,9 @@ public class EnemyCreateControl : MonoBehaviour {
 
 		if(drones.Count <= 1){
 			for(int i=0; i<2; i++){
-				Vector3 t =  enemyCreateSpots[Random.Range(0,10)].transform.position;
-				t = new Vector3(t.x, 15f, t.z);
-				drones.Add(Instantiate(dronePrefab,t,Quaternion.identity) as Transform);
+				Vector3 spawnPos = enemyCreateSpots[Random.Range(0,10)].transform.position;
+				spawnPos.y = 15f;
+				drones.Add(Instantiate(dronePrefab,spawnPos,Quaternion.identity) as Transform);
 			}
 		}
 
